@@ -1,0 +1,12 @@
+namespace Entities.Common
+{
+    public class SettingParameter
+    {
+        public int nId { get; set; }
+        public string tValue { get; set; }
+        public string tName { get; set; }
+        public int nType { get; set; }
+        public string Description { get; set; }
+        public string tValidationRule { get; set; }
+    }
+}
