@@ -43,6 +43,12 @@ namespace MqWrkHrs
 			return dblTotalHours;
 		}
 
+		public void AddExceptionDate(int intYear, int intMonth, int intDay)
+		{
+			VBArray.Resize(ref m_ArrExceptionDates, m_ArrExceptionDates.Length + 1);
+			m_ArrExceptionDates[m_ArrExceptionDates.Length - 1] = new MqSDate(intYear, intMonth, intDay);
+		}
+
 		public MqSDate[] Exceptions()
 		{
 			return m_ArrExceptionDates;
