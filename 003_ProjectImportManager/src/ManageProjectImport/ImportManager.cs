@@ -32,6 +32,9 @@ namespace ProjectImportManager
         private List<User> _vNUsersDestination;
         private List<WorkTeam> _workTeamsVIT;
         private List<WorkTeam> _workTeamsBravovio;
+        private MqRuleMgr _mqRuleMgr;
+        private MqRule _mqRule;
+        private MqRule _mqRuleToMigrate;
         public ImportManager(string currentProject, string dbOrigin, string dbDest, string dbUsersOrigin)
         {
             _currentProject = currentProject;
@@ -45,6 +48,18 @@ namespace ProjectImportManager
             var path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             SessionResources.GetDesktopSession("admin", path);
             Initialize();
+        }
+
+        private void Initialize()
+        {
+            SessionResources.CensusSession.OpenProject(_currentProject);
+            GetFieldsToImport();
+            _tabsOrigin = GetTabsCollection(_dbOrigin);
+            _tabsDestination = GetTabsCollection(_dbDest);
+            _vNUsers = GetUsers(_dbUsersOrigin);
+            _vNUsersDestination = GetUsers(dbUsersDest);
+            _workTeamsVIT = GetWorkTeam(_dbUsersOrigin, "tblWorkTeam");
+            _workTeamsBravovio = GetWorkTeam(dbUsersDest, "tblWorkTeam");
         }
 
         public void GetTblRules()

@@ -17,7 +17,7 @@ namespace ADODB
     public interface Field : Field20
     {
         [DispId(0)]
-        object Value { [DispId(0), MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Struct)] get; [DispId(0), MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Struct)] set; }
+        dynamic Value { [DispId(0), MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Struct)] get; [DispId(0), MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Struct)] set; }
     }
 
     [ComImport, TypeIdentifier, Guid("0000054C-0000-0010-8000-00AA006D2EA4"), DefaultMember("Value")]
@@ -72,6 +72,16 @@ namespace ADODB
         adLockPessimistic = 2,
         adLockReadOnly = 1,
         adLockUnspecified = -1
+    }
+
+    [ComImport, Guid("00000534-0000-0010-8000-00AA006D2EA4"), TypeIdentifier]
+    public interface _ADO
+    {
+    }
+
+    [ComImport, Guid("0000054D-0000-0010-8000-00AA006D2EA4"), TypeIdentifier]
+    public interface Fields20 : _ADO
+    {
     }
 
     [ComImport, Guid("0000050E-0000-0010-8000-00AA006D2EA4"), DefaultMember("Fields"), TypeIdentifier]
