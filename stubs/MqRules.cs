@@ -82,49 +82,34 @@ namespace MqRules
         }
     }
 
-    public class MqRuleCollection
+    public class MqItemCollection<T>
     {
-        private readonly MqRule[] _items;
+        private readonly T[] _items;
 
-        public MqRuleCollection(MqRule[] items)
+        public MqItemCollection(T[] items)
         {
             _items = items;
         }
 
-        public MqRule[] Items()
+        public T[] Items()
         {
             return _items;
         }
     }
 
-    public class MqRuleConditionCollection
+    public class MqRuleCollection : MqItemCollection<MqRule>
     {
-        private readonly MqRuleCondition[] _items;
-
-        public MqRuleConditionCollection(MqRuleCondition[] items)
-        {
-            _items = items;
-        }
-
-        public MqRuleCondition[] Items()
-        {
-            return _items;
-        }
+        public MqRuleCollection(MqRule[] items) : base(items) { }
     }
 
-    public class MqRulePossValCollection
+    public class MqRuleConditionCollection : MqItemCollection<MqRuleCondition>
     {
-        private readonly MqRulePossibleValue[] _items;
+        public MqRuleConditionCollection(MqRuleCondition[] items) : base(items) { }
+    }
 
-        public MqRulePossValCollection(MqRulePossibleValue[] items)
-        {
-            _items = items;
-        }
-
-        public MqRulePossibleValue[] Items()
-        {
-            return _items;
-        }
+    public class MqRulePossValCollection : MqItemCollection<MqRulePossibleValue>
+    {
+        public MqRulePossValCollection(MqRulePossibleValue[] items) : base(items) { }
     }
 
     internal static class RulesDatabase
