@@ -1,5 +1,6 @@
 // Stand-in for the Census library MqCenCore: a session, its current project (whose database is
 // <project>.db in the data folder) and the project's fields, read from its tblDtsFields.
+using System;
 using System.IO;
 using MqDBTools404;
 using Microsoft.Data.Sqlite;
@@ -43,11 +44,38 @@ namespace MqCenCore
 
         public ProjectFields Fields { get; private set; }
 
-        public SqliteConnection OpenConnection()
+        public void Read(string sql, Action<SqliteDataReader> readRow, params object[] values)
+        {
+            using (var connection = OpenConnection())
+            using (var reader = CreateCommand(connection, sql, values).ExecuteReader())
+            {
+                while (reader.Read())
+                    readRow(reader);
+            }
+        }
+
+        public int Insert(string sql, params object[] values)
+        {
+            using (var connection = OpenConnection())
+            {
+                return (int)(long)CreateCommand(connection, sql + "; SELECT last_insert_rowid();", values).ExecuteScalar();
+            }
+        }
+
+        private SqliteConnection OpenConnection()
         {
             var connection = new SqliteConnection("Data Source=" + Path.Combine(DataStores.Folder, _name + ".db") + ";Mode=ReadWrite;Pooling=False");
             connection.Open();
             return connection;
+        }
+
+        private static SqliteCommand CreateCommand(SqliteConnection connection, string sql, object[] values)
+        {
+            var command = connection.CreateCommand();
+            command.CommandText = sql;
+            for (var i = 0; i < values.Length; i++)
+                command.Parameters.AddWithValue("$" + (i + 1), values[i]);
+            return command;
         }
     }
 
@@ -72,23 +100,10 @@ namespace MqCenCore
 
         private CMqField GetField(string column, string value)
         {
-            using (var connection = _project.OpenConnection())
-            {
-                var command = connection.CreateCommand();
-                command.CommandText = "SELECT nId, tName, tCaption FROM tblDtsFields WHERE " + column + " = $value";
-                command.Parameters.AddWithValue("$value", value);
-                using (var reader = command.ExecuteReader())
-                {
-                    if (!reader.Read())
-                        return null;
-                    return new CMqField
-                    {
-                        FieldID = reader.GetInt32(0),
-                        FieldName = reader.GetString(1),
-                        FieldCaption = reader.GetString(2)
-                    };
-                }
-            }
+            CMqField field = null;
+            _project.Read("SELECT nId, tName, tCaption FROM tblDtsFields WHERE " + column + " = $1 LIMIT 1",
+                reader => field = new CMqField { FieldID = reader.GetInt32(0), FieldName = reader.GetString(1), FieldCaption = reader.GetString(2) }, value);
+            return field;
         }
     }
 }

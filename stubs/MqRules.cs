@@ -3,7 +3,6 @@
 // tables given by name, such as tblRuleToMigrate).
 using System.Collections.Generic;
 using MqCenUtilsNET;
-using Microsoft.Data.Sqlite;
 using VNDBUtils;
 
 namespace MqRules
@@ -26,7 +25,7 @@ namespace MqRules
         public MqRuleCollection GetGroupRules(string tableName)
         {
             var rules = new List<MqRule>();
-            RulesDatabase.Read("SELECT nId, nParentId, tName, tCaption, nType FROM " + MqCenUtils.BracketString(tableName) + " WHERE nParentId = " + ID + " ORDER BY nId",
+            SessionResources.CensusSession.CurrentProject.Read("SELECT nId, nParentId, tName, tCaption, nType FROM " + MqCenUtils.BracketString(tableName) + " WHERE nParentId = " + ID + " ORDER BY nId",
                 reader => rules.Add(new MqRule { ID = reader.GetInt32(0), ParentID = reader.GetInt32(1), Name = reader.GetString(2), Caption = reader.GetString(3), Type = reader.GetInt32(4) }));
             return new MqRuleCollection(rules.ToArray());
         }
@@ -34,7 +33,7 @@ namespace MqRules
         public MqRuleConditionCollection GetConditions()
         {
             var conditions = new List<MqRuleCondition>();
-            RulesDatabase.Read("SELECT nRuleId, nFieldId, tValue FROM " + MqCenUtils.BracketString(ConditionsTableName) + " WHERE nRuleId = " + ID + " ORDER BY nId",
+            SessionResources.CensusSession.CurrentProject.Read("SELECT nRuleId, nFieldId, tValue FROM " + MqCenUtils.BracketString(ConditionsTableName) + " WHERE nRuleId = " + ID + " ORDER BY nId",
                 reader => conditions.Add(new MqRuleCondition { RuleID = reader.GetInt32(0), FieldID = reader.GetInt32(1), Value = reader.GetString(2) }));
             return new MqRuleConditionCollection(conditions.ToArray());
         }
@@ -42,7 +41,7 @@ namespace MqRules
         public MqRulePossValCollection GetPossibleVals()
         {
             var possibleValues = new List<MqRulePossibleValue>();
-            RulesDatabase.Read("SELECT nRuleId, nFieldId, nActionType, tValue FROM " + MqCenUtils.BracketString(PossibleValuesTableName) + " WHERE nRuleId = " + ID + " ORDER BY nId",
+            SessionResources.CensusSession.CurrentProject.Read("SELECT nRuleId, nFieldId, nActionType, tValue FROM " + MqCenUtils.BracketString(PossibleValuesTableName) + " WHERE nRuleId = " + ID + " ORDER BY nId",
                 reader => possibleValues.Add(new MqRulePossibleValue { RuleID = reader.GetInt32(0), FieldID = reader.GetInt32(1), ActionType = reader.GetInt32(2), Value = reader.GetString(3) }));
             return new MqRulePossValCollection(possibleValues.ToArray());
         }
@@ -52,7 +51,7 @@ namespace MqRules
     {
         public MqRule AddRuleToMigrate(string name, int type, MqRule rule)
         {
-            var id = RulesDatabase.Insert("INSERT INTO tblRule (nParentId, tName, tCaption, nType) VALUES ($1, $2, $3, $4)", rule.ParentID, name, rule.Caption, type);
+            var id = SessionResources.CensusSession.CurrentProject.Insert("INSERT INTO tblRule (nParentId, tName, tCaption, nType) VALUES ($1, $2, $3, $4)", rule.ParentID, name, rule.Caption, type);
             return new MqRule { ID = id, ParentID = rule.ParentID, Name = name, Caption = rule.Caption, Type = type };
         }
     }
@@ -65,7 +64,7 @@ namespace MqRules
 
         public void AddConditionToMigrate()
         {
-            RulesDatabase.Insert("INSERT INTO tblRuleCondition (nRuleId, nFieldId, tValue) VALUES ($1, $2, $3)", RuleID, FieldID, Value);
+            SessionResources.CensusSession.CurrentProject.Insert("INSERT INTO tblRuleCondition (nRuleId, nFieldId, tValue) VALUES ($1, $2, $3)", RuleID, FieldID, Value);
         }
     }
 
@@ -78,7 +77,7 @@ namespace MqRules
 
         public void SavePossValToMigrate()
         {
-            RulesDatabase.Insert("INSERT INTO tblPossibleValue (nRuleId, nFieldId, nActionType, tValue) VALUES ($1, $2, $3, $4)", RuleID, FieldID, ActionType, Value);
+            SessionResources.CensusSession.CurrentProject.Insert("INSERT INTO tblPossibleValue (nRuleId, nFieldId, nActionType, tValue) VALUES ($1, $2, $3, $4)", RuleID, FieldID, ActionType, Value);
         }
     }
 
@@ -110,34 +109,5 @@ namespace MqRules
     public class MqRulePossValCollection : MqItemCollection<MqRulePossibleValue>
     {
         public MqRulePossValCollection(MqRulePossibleValue[] items) : base(items) { }
-    }
-
-    internal static class RulesDatabase
-    {
-        public static void Read(string sql, System.Action<SqliteDataReader> readRow)
-        {
-            using (var connection = SessionResources.CensusSession.CurrentProject.OpenConnection())
-            {
-                var command = connection.CreateCommand();
-                command.CommandText = sql;
-                using (var reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                        readRow(reader);
-                }
-            }
-        }
-
-        public static int Insert(string sql, params object[] values)
-        {
-            using (var connection = SessionResources.CensusSession.CurrentProject.OpenConnection())
-            {
-                var command = connection.CreateCommand();
-                command.CommandText = sql + "; SELECT last_insert_rowid();";
-                for (var i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("$" + (i + 1), values[i]);
-                return (int)(long)command.ExecuteScalar();
-            }
-        }
     }
 }
