@@ -36,11 +36,12 @@ namespace Tests
 
             Assert.Equal(new[] { "1|0|Existing|Existing rule|1", "2|0|AssignOwner|Assign owner VIT|1", "3|2|AssignTeam|Assign team|2" },
                 Rows("SELECT * FROM tblRule"));
-            // Fields 10 and 11 are 110 and 111 by name; work team 1 (Support) is 8.
-            Assert.Equal(new[] { "1|2|110|SN-1", "2|3|111|8" }, Rows("SELECT * FROM tblRuleCondition"));
+            // Fields 10 and 11 are 110 and 111 by name; work team 1 (Support) is 8; field 14 has no match and keeps its id.
+            Assert.Equal(new[] { "1|2|110|SN-1", "2|3|111|8", "3|3|14|red" }, Rows("SELECT * FROM tblRuleCondition"));
             // Users by name (user 3 has no match and keeps its id), work team 2 (Field) is 7,
-            // fields by caption (action 2), tabs by name (action 4), an empty value stays empty.
-            Assert.Equal(new[] { "1|2|112|0|201;3", "2|2|111|1|7", "3|2|0|2|110;113", "4|3|0|4|6;5", "5|3|112|1|" },
+            // fields by caption (action 2), tabs by name (action 4), an empty value stays empty,
+            // fields 14 (not in the current project) and 99 (not in the origin) keep their ids.
+            Assert.Equal(new[] { "1|2|112|0|201;3", "2|2|111|1|7", "3|2|0|2|110;113", "4|3|0|4|6;5", "5|3|112|1|", "6|3|14|3|", "7|3|99|0|x" },
                 Rows("SELECT * FROM tblPossibleValue"));
         }
 

@@ -15,10 +15,12 @@ INSERT INTO tblDtsFields VALUES
 INSERT INTO tblTabs VALUES (5, 'Location', 'frmLocation'), (6, 'General', 'frmGeneral');
 INSERT INTO tblRule VALUES (1, 0, 'Existing', 'Existing rule', 1);
 INSERT INTO tblRuleToMigrate VALUES (1, 0, 'AssignOwner', 'Assign owner', 1), (2, 1, 'AssignTeam', 'Assign team', 2);
-INSERT INTO tblRuleConditionToMigrate VALUES (1, 1, 10, 'SN-1'), (2, 2, 11, '1');
+INSERT INTO tblRuleConditionToMigrate VALUES (1, 1, 10, 'SN-1'), (2, 2, 11, '1'), (3, 2, 14, 'red');
 INSERT INTO tblPossibleValuetoMigrate VALUES
     (1, 1, 12, 0, '1;3'),
     (2, 1, 11, 1, '2'),
     (3, 1, 0, 2, '10;13'),
     (4, 2, 0, 4, '1;2'),
-    (5, 2, 12, 1, '');
+    (5, 2, 12, 1, ''),
+    (6, 2, 14, 3, ''),
+    (7, 2, 99, 0, 'x');

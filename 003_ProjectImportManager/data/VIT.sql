@@ -5,5 +5,6 @@ INSERT INTO tblDtsFields VALUES
     (10, 'tSerial', 'Serial number', NULL, NULL),
     (11, 'nTeam', 'Work team', 16, 'tblWorkTeam'),
     (12, 'nOwner', 'Owner', 16, 'tblUser'),
-    (13, 'tStatus', 'Status', NULL, NULL);
+    (13, 'tStatus', 'Status', NULL, NULL),
+    (14, 'tColour', 'Colour', NULL, NULL);
 INSERT INTO tblTabs VALUES (1, 'General', 'frmGeneral'), (2, 'Location', 'frmLocation');

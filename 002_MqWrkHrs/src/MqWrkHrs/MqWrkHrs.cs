@@ -61,6 +61,17 @@ namespace MqWrkHrs
 
 		public const int ALL_YEARS = 0;
 
+		//The in-range mark is no part of the date
+		public override bool Equals(object objDate)
+		{
+			return objDate is MqSDate sdtDate && sdtDate.Year == Year && sdtDate.Month == Month && sdtDate.Day == Day;
+		}
+
+		public override int GetHashCode()
+		{
+			return HashCode.Combine(Year, Month, Day);
+		}
+
 		public int CompareTo(DateTime dtDate)
 		{
 			DateTime dt1 = ToDateTime(dtDate.Year);

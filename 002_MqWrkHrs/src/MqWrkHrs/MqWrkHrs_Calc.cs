@@ -60,23 +60,23 @@ namespace MqWrkHrs
 		{
 			int[] arrYearRange = GetYearsArrayInDateRange(dtBeginDate, dtEndDate);
 			//If the exceptionDate is for no particular year, then 
-			//modify Exception array so first date is resolved for begindate
+			//add it to Exception array once for each year of the range; it stays for other ranges
 			for (var intLoop = 0; intLoop <= objWrkCalendar.Exceptions().Length - 1; intLoop++)
 			{
 				//if year not specified, we have to resolve the date for this range of years
 				if (objWrkCalendar.Exceptions()[intLoop].Year == 0)
 				{
-					objWrkCalendar.Exceptions()[intLoop].Year = arrYearRange[0];
-					//For remaining years... each of these need to be placed in exception array at end
-					for (var intLoop2 = 1; intLoop2 <= arrYearRange.Length - 1; intLoop2++)
-						objWrkCalendar.AddExceptionDate(arrYearRange[intLoop2], objWrkCalendar.Exceptions()[intLoop].Month, objWrkCalendar.Exceptions()[intLoop].Day);
+					//Each of these years needs to be placed in exception array at end, unless it is there
+					for (var intLoop2 = 0; intLoop2 <= arrYearRange.Length - 1; intLoop2++)
+						if (Array.IndexOf(objWrkCalendar.Exceptions(), new MqSDate(arrYearRange[intLoop2], objWrkCalendar.Exceptions()[intLoop].Month, objWrkCalendar.Exceptions()[intLoop].Day)) < 0)
+							objWrkCalendar.AddExceptionDate(arrYearRange[intLoop2], objWrkCalendar.Exceptions()[intLoop].Month, objWrkCalendar.Exceptions()[intLoop].Day);
 				}
 			}
 		}
 
 		private int[] GetYearsArrayInDateRange(DateTime dtBeginDate, DateTime dtEndDate)
 		{
-			int[] intYearsInRange = default(int[]);
+			int[] intYearsInRange = new int[0];
 			//First count number of years spanned (prob integer), this is the array count
 			//Then build array
 			int intBeginYear = dtBeginDate.Year;
@@ -106,8 +106,9 @@ namespace MqWrkHrs
 			DateTime dtException;
 			for (var intLoop = 0; intLoop <= arrExceptions.Length - 1; intLoop++)
 			{
-				dtException = arrExceptions[intLoop].ToDateTime(arrExceptions[intLoop].Year);
-				if (dtException >= dtBeginDate & dtException <= dtEndDate)
+				dtException = arrExceptions[intLoop].ToDateTime(dtBeginDate.Year);
+				//A year-less exception counts through its dates for each year; the last date's day is left to the days after the weeks
+				if (arrExceptions[intLoop].Year != MqSDate.ALL_YEARS & dtException >= dtBeginDate & dtException < dtEndDate.Date)
 				{
 					//first see if he works or not, he could be out sick (not an exception date)
 					MqWorkingDay SDayWork = objWrkCalendar.WorkingDays[(int)dtException.DayOfWeek];

@@ -122,7 +122,8 @@ namespace ProjectImportManager
                     condition.Value = GetNewWorkTeamID(condition.Value);
                 }
                 var curField = SessionResources.CensusSession.CurrentProject.Fields.GetFieldByNameNoType(fieldInfo.FieldName);
-                condition.FieldID = (int)curField.FieldID;
+                if (curField != null)
+                    condition.FieldID = (int)curField.FieldID;
             }
 
         }
@@ -156,10 +157,10 @@ namespace ProjectImportManager
                 }
                 if (possVal.ActionType == 0 || possVal.ActionType == 1)
                 {
-                    var dataStoreType = cMqFields.Where(f => f.FieldID == possVal.FieldID).FirstOrDefault().ValueTableDSType;
+                    var dataStoreType = cMqFields.Where(f => f.FieldID == possVal.FieldID).FirstOrDefault()?.ValueTableDSType;
                     var field = cMqFields.Where(f => f.FieldID == possVal.FieldID).FirstOrDefault();
 
-                    if (field.ValueTableDSType == MqDBTools404.cenDataStoreType.cenUsers)
+                    if (field != null && field.ValueTableDSType == MqDBTools404.cenDataStoreType.cenUsers)
                     {
 
                         if (field.FieldValueTable == "tblUser")
@@ -188,7 +189,8 @@ namespace ProjectImportManager
                 if (fieldInfo != null && !string.IsNullOrEmpty(fieldInfo.FieldName))
                 {
                     var curField = SessionResources.CensusSession.CurrentProject.Fields.GetFieldByNameNoType(fieldInfo.FieldName);
-                    return (int)curField.FieldID;
+                    if (curField != null)
+                        return (int)curField.FieldID;
                 }
             }
             return Id;
