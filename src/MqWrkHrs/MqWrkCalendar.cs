@@ -1,8 +1,5 @@
 using System;
 
-using VBDate = System.DateTime;
-using VBArray = System.Array;
-
 namespace MqWrkHrs
 {
 	public class CMqWrkCalendar
@@ -45,7 +42,7 @@ namespace MqWrkHrs
 
 		public void AddExceptionDate(int intYear, int intMonth, int intDay)
 		{
-			VBArray.Resize(ref m_ArrExceptionDates, m_ArrExceptionDates.Length + 1);
+			Array.Resize(ref m_ArrExceptionDates, m_ArrExceptionDates.Length + 1);
 			m_ArrExceptionDates[m_ArrExceptionDates.Length - 1] = new MqSDate(intYear, intMonth, intDay);
 		}
 

@@ -82,12 +82,10 @@ namespace MqWrkHrs
 
 		public DateTime ToDateTime(int intDefaultYear)
 		{
-			DateTime functionReturnValue = default(DateTime);
 			int intYear = Year;
 			if (Year == ALL_YEARS)
 				intYear = intDefaultYear;
-			functionReturnValue = new DateTime(intYear, Month, Day);
-			return functionReturnValue;
+			return new DateTime(intYear, Month, Day);
 		}
 
 		public MqSDate(int intYear, int intMonth, int intDay)

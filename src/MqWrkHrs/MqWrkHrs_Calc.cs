@@ -20,9 +20,9 @@ namespace MqWrkHrs
 			int lngHrs, lngMins;
 			int lngSecs = lngSeconds;
 
-			lngHrs = (int)(lngSecs / 3600);
+			lngHrs = lngSecs / 3600;
 
-			lngMins = (int)((lngSecs / 60) - (lngHrs * 60));
+			lngMins = (lngSecs / 60) - (lngHrs * 60);
 			lngSecs = Conversion.Int(lngSecs % 60);
 			if (lngSecs == 60)
 			{
@@ -64,7 +64,7 @@ namespace MqWrkHrs
 			for (var intLoop = 0; intLoop <= objWrkCalendar.Exceptions().Length - 1; intLoop++)
 			{
 				//if year not specified, we have to resolve the date for this range of years
-				if (objWrkCalendar.Exceptions()[intLoop].Year == 0)
+				if (objWrkCalendar.Exceptions()[intLoop].Year == MqSDate.ALL_YEARS)
 				{
 					//Each of these years needs to be placed in exception array at end, unless it is there
 					for (var intLoop2 = 0; intLoop2 <= arrYearRange.Length - 1; intLoop2++)
@@ -135,13 +135,11 @@ namespace MqWrkHrs
 
 		private int GetValidWeeksInDateRange(DateTime dtBeginDate, DateTime dtEndDate, ref DateTime dtLastDate)
 		{
-			DateTime dtDate;
 			int lngWeekSpan = 0;
 
-			dtDate = dtBeginDate;
 			//Note: This could convert Long fields to Integer overflow
-			lngWeekSpan = checked((int)DateAndTime.DateDiff(DateInterval.Weekday, dtDate, dtEndDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1));
-			dtLastDate = DateAndTime.DateAdd(DateInterval.WeekOfYear, lngWeekSpan, dtDate);
+			lngWeekSpan = checked((int)DateAndTime.DateDiff(DateInterval.Weekday, dtBeginDate, dtEndDate, FirstDayOfWeek.Sunday, FirstWeekOfYear.Jan1));
+			dtLastDate = DateAndTime.DateAdd(DateInterval.WeekOfYear, lngWeekSpan, dtBeginDate);
 
 			return lngWeekSpan;
 		}
@@ -206,12 +204,12 @@ namespace MqWrkHrs
 		}
 		//------------------------------
 
-		public DateTime AddWorkingHours(DateTime dtBeginDate, double dblHrsToSubtract, CMqWrkCalendar objWrkCalendar)
+		public DateTime AddWorkingHours(DateTime dtBeginDate, double dblHrsToAdd, CMqWrkCalendar objWrkCalendar)
 		{
-			if (dblHrsToSubtract > 0)
-				return AddWrkHrs(dtBeginDate, dblHrsToSubtract, objWrkCalendar);
-			else if (dblHrsToSubtract < 0)
-				return SubtractWrkHrs(dtBeginDate, -dblHrsToSubtract, objWrkCalendar);
+			if (dblHrsToAdd > 0)
+				return AddWrkHrs(dtBeginDate, dblHrsToAdd, objWrkCalendar);
+			else if (dblHrsToAdd < 0)
+				return SubtractWrkHrs(dtBeginDate, -dblHrsToAdd, objWrkCalendar);
 			else
 			{
 				return dtBeginDate;
