@@ -21,11 +21,7 @@ namespace Entities.Common
 
         public static bool IsNull(Entity entity)
         {
-            bool f = true;
-            if (entity == null) f = true;
-            else f = false;
-
-            return f;
+            return entity == null;
         }
 
 
