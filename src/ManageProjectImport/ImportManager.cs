@@ -157,7 +157,6 @@ namespace ProjectImportManager
                 }
                 if (possVal.ActionType == 0 || possVal.ActionType == 1)
                 {
-                    var dataStoreType = cMqFields.Where(f => f.FieldID == possVal.FieldID).FirstOrDefault()?.ValueTableDSType;
                     var field = cMqFields.Where(f => f.FieldID == possVal.FieldID).FirstOrDefault();
 
                     if (field != null && field.ValueTableDSType == MqDBTools404.cenDataStoreType.cenUsers)
@@ -468,12 +467,12 @@ namespace ProjectImportManager
                     }
                     else
                     {
-                        sb.Append(id.ToString());
+                        sb.Append(id);
                     }
                 }
                 else
                 {
-                    sb.Append(id.ToString());
+                    sb.Append(id);
                 }
 
             }
